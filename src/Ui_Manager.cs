@@ -14,6 +14,225 @@ using Sfs2X.Requests.Buddylist;
 
 public partial class Ui_Manager : MonoBehaviour { 
 
+	public FeaturesManager featuresManager;
+	public Level_Manager level_Manager;
+	public GameController gc;
+	public LeadeboardConnection leadeboardConnection;
+
+	public Main_Gui main_Gui;
+	public Base_Gui settings_Gui;
+	public Base_Gui inApp_Gui;
+	public Base_Gui inAppSpecial_Gui;
+	public Base_Gui setUpArmy_Gui;
+	public Base_Gui game_Gui;
+	public Base_Gui shop_Gui;
+	public UpgradeStatsValues_Gui upgradeStatsValues_Gui;
+	public MultiplayerConnect_Gui multiplayerConnect_Gui;
+	public GameOver_Gui gameOver_Gui;
+	public Base_Gui pause_Gui;
+	public LeaderBoard_Gui leaderBoard_Gui;
+	public Base_Gui message_Gui;
+	public Base_Gui toastCustom_Gui;
+	public Base_Gui animation_Gui;
+	public Loading_Gui loading_Gui;
+
+	public WhichGuiIsOpen whichGuiIsOpen;
+	public bool multiplayerStarted;
+
+	PackagesManager packagesManager;
+	WaitForSeconds waitInfoAnimation = new WaitForSeconds(0.25f);
+	WaitForSeconds waitTimeAnimation = new WaitForSeconds(2f);
+	// When the daily reward was last taken; it is ready again 24 hours later.
+	DateTime referenceTime;
+	DateTime currentDate;
+	TimeSpan difference;
+
+	void Awake()
+	{
+		GameObject packagesGO = GameObject.FindWithTag("PackagesManager");
+
+		if (packagesGO != null)
+		{
+			packagesManager = packagesGO.GetComponent<PackagesManager>();
+		}
+	}
+
+	void Start()
+	{
+		referenceTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("RewardTime", "0")));
+
+		StartCoroutine(LoadingFadeCoroutine());
+		StartCoroutine(CountRewardTime());
+		StartCoroutine(ShakeConsumablesButton());
+	}
+
+	public void OpenShop()
+	{
+		StartCoroutine(FromMainUITransitionToShopUI());
+	}
+
+	public void CloseShop()
+	{
+		StartCoroutine(FromShopUITransitionToMainUI());
+	}
+
+	public void OpenUpgradeStats()
+	{
+		StartCoroutine(FromMainUITransitionToSetUpArmyUI());
+	}
+
+	public void CloseUpgradeStats()
+	{
+		StartCoroutine(FromSetUpArmyUITransitionToMainUI());
+	}
+
+	public void OpenMultiplayerConnect()
+	{
+		StartCoroutine(FromMainUITransitionToMultiplayerConnectUI());
+	}
+
+	public void CloseMultiplayerConnect()
+	{
+		StartCoroutine(FromMultiplayerConnectUITransitionToMainUI());
+	}
+
+	public void OpenLeaderBoard()
+	{
+		StartCoroutine(FromMainUITransitionToLeaderBoardUI());
+	}
+
+	public void CloseLeaderBoard()
+	{
+		StartCoroutine(FromLeaderBoardUITransitionToMainUI());
+	}
+
+	public void OpenSetUpArmy()
+	{
+		StartCoroutine(SetUpArmyOpenCoroutine());
+	}
+
+	public void CloseSetUpArmy()
+	{
+		StartCoroutine(SetUpArmyCloseCoroutine());
+	}
+
+	public void OpenSettings()
+	{
+		StartCoroutine(SettingsOpenCoroutine());
+	}
+
+	public void CloseSettings()
+	{
+		StartCoroutine(SettingsCloseCoroutine());
+	}
+
+	public void OpenInApp()
+	{
+		StartCoroutine(InAppOpenCoroutine());
+	}
+
+	public void CloseInApp()
+	{
+		StartCoroutine(InAppCloseCoroutine());
+	}
+
+	public void OpenInAppSpecial()
+	{
+		StartCoroutine(InAppSpecialOpenCoroutine());
+	}
+
+	public void CloseInAppSpecial()
+	{
+		StartCoroutine(InAppSpecialCloseCoroutine());
+	}
+
+	public void PlayAgain()
+	{
+		StartCoroutine(FromGameOverUIToPlayAgain());
+	}
+
+	public void StartMultiplayer()
+	{
+		StartCoroutine(MultiplayerStartCoroutine());
+	}
+
+	public void OpenInfoPanel(Transform card)
+	{
+		StartCoroutine(InfoPanelCoroutine(card, true));
+	}
+
+	public void CloseInfoPanel(Transform card)
+	{
+		StartCoroutine(InfoPanelCoroutine(card, false));
+	}
+
+
+	public void SetWhichGuiIsOpen(WhichGuiIsOpen state)
+	{
+		whichGuiIsOpen = state;
+	}
+
+	void OpenSetUpArmyPanel()
+	{
+		setUpArmy_Gui.SetCanvas(true);
+	}
+
+	void CloseSetUpArmyPanel()
+	{
+		setUpArmy_Gui.SetCanvas(false);
+	}
+
+	// The battlefield stands behind the army panel until the panel closes.
+	void SetUpArmyPanel()
+	{
+		level_Manager.SetLevelDesign(LevelDesign.Battlefield);
+	}
+
+	void ChangeCamera(CustomCameraType cameraType)
+	{
+		level_Manager.setupCamera.enabled = cameraType == CustomCameraType.Setup;
+	}
+
+	void EpicLevelsBtnsLogic()
+	{
+		int unlocked = PlayerPrefs.GetInt("EpicLevelsUnlocked", 1);
+
+		for (int i = 0; i < main_Gui.epicLevels_Btns.Length; i++)
+		{
+			main_Gui.epicLevels_Btns[i].interactable = i < unlocked;
+		}
+	}
+
+	void StartGame()
+	{
+		CloseSetUpArmyPanel();
+		game_Gui.SetCanvas(true);
+	}
+
+	void Restart_GameMode()
+	{
+		game_Gui.SetCanvas(false);
+		SetUpArmyPanel();
+		ChangeCamera(CustomCameraType.Setup);
+	}
+
+	void RequestAds()
+	{
+		featuresManager.alManager.RequestAd();
+	}
+
+	void SetRewardPanels(bool state)
+	{
+		multiplayerConnect_Gui.counterPanel.SetActive(state);
+		multiplayerConnect_Gui.rewardPanel.SetActive(!state);
+	}
+
+	// Time left until the reward, as hh:mm:ss.
+	void SetCounterTimeText()
+	{
+		multiplayerConnect_Gui.counterTime_Txt.text = referenceTime.AddHours(24).Subtract(currentDate).ToString(@"hh\:mm\:ss");
+	}
+
 	/// <summary>
 	/// Fades the full-screen overlay in, swaps main and shop while the overlay is opaque, then
 	/// fades it out, so the swap is never seen. Mathf.Lerp clamps t, so overshooting 1 on the last
