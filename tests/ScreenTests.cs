@@ -17,10 +17,11 @@ public class ScreenTests
 	[Fact]
 	public void StartShowsMainAloneAfterLoadingThenWhatItsButtonsOpen()
 	{
+		TextWriter original = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		Program.Main(new[] { "OpenShop" });
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+		Console.SetOut(original);
 		Assert.Equal("loading: main_Gui | CanQuit\nOpenShop: shop_Gui | Shop_Gui\n", output.ToString().Replace("\r", ""));
 	}
 
