@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 
 public partial class Ui_Manager : MonoBehaviour {
 
-	//Hides every menu while loading, then brings them back closed.
+	//Hides every menu behind the loading screen while loading, then brings them back closed.
 	IEnumerator LoadingFadeCoroutine(){
 
 		main_Gui.SetCanvas (true);
@@ -33,7 +33,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		message_Gui.thisCanvasGroup.alpha = 0f;
 		toastCustom_Gui.thisCanvasGroup.alpha = 0f;
 		animation_Gui.thisCanvasGroup.alpha = 0f;
-		loading_Gui.thisCanvasGroup.alpha = 0f;
+		loading_Gui.thisCanvasGroup.alpha = 1f;
 
 		level_Manager.ShopGOs.SetActive (true);
 		level_Manager.shopCamera.enabled = false;

@@ -5,14 +5,15 @@ using Xunit;
 public class LoadingTests
 {
 	[Fact]
-	public void LoadingHidesEveryScreenThenBringsThemBackClosed()
+	public void LoadingHidesEveryScreenBehindTheLoadingScreenThenBringsThemBackClosed()
 	{
 		Ui_Manager ui = Scene.Build();
 		Base_Gui[] screens = Scene.ScreenFields().Select(f => (Base_Gui)f.GetValue(ui)).ToArray();
 
 		Scene.Run(1f);
 		Assert.True(ui.loading_Gui.thisCanvas.enabled);
-		Assert.All(screens.Where(s => s != ui.main_Gui), s => Assert.Equal(0f, s.thisCanvasGroup.alpha));
+		Assert.Equal(1f, ui.loading_Gui.thisCanvasGroup.alpha);
+		Assert.All(screens.Where(s => s != ui.main_Gui && s != ui.loading_Gui), s => Assert.Equal(0f, s.thisCanvasGroup.alpha));
 		Assert.True(ui.level_Manager.ShopGOs.activeSelf);
 		Assert.False(ui.level_Manager.shopCamera.enabled);
 
