@@ -85,7 +85,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		}
 
 		Invoke ("RequestAds", 1f);
-	}//coroutine
+	}
 
 	//Multiplayer begins after a short delay.
 	IEnumerator MultiplayerStartCoroutine(){
@@ -95,7 +95,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 
 		StartGame ();
-	}//coroutine
+	}
 
 	IEnumerator SetUpArmyOpenCoroutine(){
 
@@ -130,7 +130,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.SetUpArmy_Gui);
-	}//coroutine
+	}
 
 	IEnumerator SetUpArmyCloseCoroutine(){
 
@@ -166,7 +166,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.CanQuit);
-	}//coroutine
+	}
 
 	IEnumerator SettingsOpenCoroutine(){
 
@@ -198,7 +198,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.Settings_Gui);
-	}//coroutine
+	}
 
 	IEnumerator SettingsCloseCoroutine(){
 
@@ -230,7 +230,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.CanQuit);
-	}//coroutine
+	}
 
 	IEnumerator InAppOpenCoroutine(){
 
@@ -263,7 +263,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.InApp_Gui);
-	}//coroutine
+	}
 
 	IEnumerator InAppCloseCoroutine(){
 
@@ -296,7 +296,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.CanQuit);
-	}//coroutine
+	}
 
 	//Switches between the main and the info panel once the animation is done.
 	IEnumerator InfoPanelCoroutine(Transform tempTransform, bool openState){
@@ -305,7 +305,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		tempTransform.Find ("Main_Panel").gameObject.SetActive (!openState);
 		tempTransform.Find ("Info_Panel").gameObject.SetActive (openState);
-	}//coroutine
+	}
 
 	IEnumerator InAppSpecialOpenCoroutine(){
 
@@ -338,7 +338,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.InAppSpecial_Gui);
-	}//coroutine
+	}
 
 	IEnumerator InAppSpecialCloseCoroutine(){
 
@@ -371,5 +371,5 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		animation_Gui.SetCanvas (false);
 		SetWhichGuiIsOpen (WhichGuiIsOpen.CanQuit);
-	}//coroutine
+	}
 }

@@ -241,7 +241,7 @@ public partial class Ui_Manager : MonoBehaviour {
 	public IEnumerator FromMainUITransitionToShopUI()
 	{
 		animation_Gui.SetCanvas(true);
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.3f;
 
@@ -249,7 +249,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		{
 			// At 60 fps each step adds about 0.0167/0.3 ≈ 0.056, so each half takes about 18
 			// frames. The fade follows real frame time, not a frame count.
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0,1,t);
 			yield return null;
 		}
@@ -265,7 +265,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		while (t < 1)
 		{
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1,0,t);
 			yield return null;
 		}
@@ -279,13 +279,13 @@ public partial class Ui_Manager : MonoBehaviour {
 	public IEnumerator FromShopUITransitionToMainUI()
 	{
 		animation_Gui.SetCanvas(true);
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.3f;
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0,1,t);
 			yield return null;
 		}
@@ -301,7 +301,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1,0,t);
 			yield return null;
 		}
@@ -343,15 +343,15 @@ public partial class Ui_Manager : MonoBehaviour {
 		// Between is set before any fading and holds until the fade-out ends. Code that reads the
 		// open screen sees no real screen while the overlay is up.
 		SetWhichGuiIsOpen(WhichGuiIsOpen.Between);
-		animation_Gui.SetCanvas(true); // gui transition
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.SetCanvas(true);
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.25f;
 		
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -366,7 +366,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
@@ -379,7 +379,7 @@ public partial class Ui_Manager : MonoBehaviour {
 	{	
 		SetWhichGuiIsOpen(WhichGuiIsOpen.Between);
 		animation_Gui.SetCanvas(true);
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.thisCanvasGroup.alpha = 0;
 
 		
 		float t = 0;
@@ -388,7 +388,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -401,7 +401,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
@@ -442,15 +442,15 @@ public partial class Ui_Manager : MonoBehaviour {
 
 	public IEnumerator FromMainUITransitionToMultiplayerConnectUI()
 	{
-		animation_Gui.SetCanvas(true); // gui transition
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.SetCanvas(true);
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.25f;
 		
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -463,7 +463,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
@@ -474,15 +474,15 @@ public partial class Ui_Manager : MonoBehaviour {
 
 	public IEnumerator FromMultiplayerConnectUITransitionToMainUI()
 	{
-		animation_Gui.SetCanvas(true); // gui transition
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.SetCanvas(true);
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.25f;
 		
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -494,7 +494,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
@@ -538,13 +538,13 @@ public partial class Ui_Manager : MonoBehaviour {
     public IEnumerator FromGameOverUIToPlayAgain()
 	{
 		animation_Gui.SetCanvas(true);
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.25f;
 
 		while (t < 1)
 		{
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0,1,t);
 			yield return null;
 		}
@@ -564,7 +564,7 @@ public partial class Ui_Manager : MonoBehaviour {
 
 		while (t < 1)
 		{
-			t += Time.deltaTime/timeIn; // gui transition
+			t += Time.deltaTime/timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1,0,t);
 			yield return null;
 		}
@@ -598,8 +598,8 @@ public partial class Ui_Manager : MonoBehaviour {
 
 	public IEnumerator FromMainUITransitionToLeaderBoardUI()
 	{
-		animation_Gui.SetCanvas(true); // gui transition
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.SetCanvas(true);
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		// The loading panel is shown and the names panel hidden before connecting. The leaderboard
 		// canvas therefore first appears in its loading state.
 		leaderBoard_Gui.loadingPanel.SetActive(true);
@@ -614,7 +614,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -628,7 +628,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
@@ -640,15 +640,15 @@ public partial class Ui_Manager : MonoBehaviour {
 
 	public IEnumerator FromLeaderBoardUITransitionToMainUI()
 	{
-		animation_Gui.SetCanvas(true); // gui transition
-		animation_Gui.thisCanvasGroup.alpha = 0; // gui transition
+		animation_Gui.SetCanvas(true);
+		animation_Gui.thisCanvasGroup.alpha = 0;
 		float t = 0;
 		float timeIn = 0.25f;
 		
 		while (t < 1)
 		{
 			
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(0, 1, t);
 			yield return null;
 		}
@@ -663,7 +663,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		
 		while (t < 1)
 		{
-			t += Time.deltaTime / timeIn; // gui transition
+			t += Time.deltaTime / timeIn;
 			animation_Gui.thisCanvasGroup.alpha = Mathf.Lerp(1, 0, t);
 			yield return null;
 		}
