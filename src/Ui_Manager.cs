@@ -78,12 +78,12 @@ public partial class Ui_Manager : MonoBehaviour {
 
 	public void OpenUpgradeStats()
 	{
-		StartCoroutine(FromMainUITransitionToSetUpArmyUI());
+		StartCoroutine(FromMainUITransitionToUpgradeStatsValuesUI());
 	}
 
 	public void CloseUpgradeStats()
 	{
-		StartCoroutine(FromSetUpArmyUITransitionToMainUI());
+		StartCoroutine(FromUpgradeStatsValuesUITransitionToMainUI());
 	}
 
 	public void OpenMultiplayerConnect()
@@ -338,7 +338,7 @@ public partial class Ui_Manager : MonoBehaviour {
 	}
 
 
-	public IEnumerator FromMainUITransitionToSetUpArmyUI()
+	public IEnumerator FromMainUITransitionToUpgradeStatsValuesUI()
 	{
 		// Between is set before any fading and holds until the fade-out ends. Code that reads the
 		// open screen sees no real screen while the overlay is up.
@@ -375,7 +375,7 @@ public partial class Ui_Manager : MonoBehaviour {
 		SetWhichGuiIsOpen(WhichGuiIsOpen.UpgradeStatsValues_Gui);
 	}
 
-	public IEnumerator FromSetUpArmyUITransitionToMainUI()
+	public IEnumerator FromUpgradeStatsValuesUITransitionToMainUI()
 	{	
 		SetWhichGuiIsOpen(WhichGuiIsOpen.Between);
 		animation_Gui.SetCanvas(true);
